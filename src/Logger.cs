@@ -56,10 +56,10 @@ namespace Titan
         }
 
         private static void LogEntry(LogType logType, string message) {
-            // Time.time is seconds since startup, so 3725.4 shows as 01:02:05; hours wrap after a
-            // day because TimeSpan.Hours is 0-23.
+            // Time.time is seconds since startup, so 3725.4 shows as 01:02:05; hours count on past a
+            // day, so 90000 shows as 25:00:00.
             TimeSpan currentTime = TimeSpan.FromSeconds(Time.time);
-            string timeString = string.Format("{0:D2}:{1:D2}:{2:D2}", currentTime.Hours, currentTime.Minutes, currentTime.Seconds);
+            string timeString = string.Format("{0:D2}:{1:D2}:{2:D2}", (int)currentTime.TotalHours, currentTime.Minutes, currentTime.Seconds);
 
             if (logToUnityConsole) {
                 if (logType == LogType.Error){
